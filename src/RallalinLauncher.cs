@@ -43,7 +43,7 @@ internal class RallalinLauncher
             startInfo.WorkingDirectory = workDir;
             if (args != null && args.Length > 0)
             {
-                startInfo.Arguments = String.Join(" ", Array.ConvertAll<string, string>(args, QuoteArgument));
+                startInfo.Arguments = String.Join(" ", Array.ConvertAll(args, QuoteArgument));
             }
             startInfo.UseShellExecute = false;
 
