@@ -79,8 +79,8 @@ internal class RallalinLauncher
             sb.Append(ch);
             backslashes = 0;
         }
-        // Trailing backslashes are doubled so the closing quote is not escaped; C:\dir\ becomes
-        // "C:\dir\\".
+        // Trailing backslashes are doubled so the closing quote is not escaped; C:\my dir\ becomes
+        // "C:\my dir\\".
         sb.Append('\\', backslashes * 2);
         return sb.Append('"').ToString();
     }
